@@ -72,7 +72,7 @@ public class MainMenuScript : MonoBehaviour
     bool starTransitioning;
     bool canSelect = true;
 
-    public AudioScript menuMusic;
+    public MusicScript menuMusic;
     public GameObject soundClick;
     public GameObject soundMove;
 
@@ -265,7 +265,7 @@ public class MainMenuScript : MonoBehaviour
                         if (selection == 0)
                         {
                             //start start start
-                            menuMusic.quieten = true;
+                            menuMusic.fading = true;
                             starTransitioning = true;
                             canSelect = false;
                             starTrans.SetTrigger("transition");
@@ -313,7 +313,7 @@ public class MainMenuScript : MonoBehaviour
                         if(selection == 2 && !exitDisabled)
                         {
                             //exit
-                            menuMusic.quieten = true;
+                            menuMusic.fading = true;
                             starTransitioning = true;
                             canSelect = false;
                             starTrans.SetTrigger("transition");
