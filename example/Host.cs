@@ -73,9 +73,6 @@ public static class Host
             if (Enum.TryParse(word, out KeyCode key))
                 keys.Add(key);
         }
-        int door = -1;
-        if (words.Length == 2 && level != null)
-            int.TryParse(words[1], out door);
 
         if (words.Length > 0 && keys.Count == words.Length)
         {
@@ -85,7 +82,8 @@ public static class Host
         }
         else if (words.Length == 2 && words[0] == "wait" && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
             Run(seconds);
-        else if ((line == "bag " + door || line == "muffin " + door) && door >= 0 && door < scroll.doors.Length)
+        else if (words.Length == 2 && (words[0] == "bag" || words[0] == "muffin") && level != null
+            && int.TryParse(words[1], out int door) && door >= 0 && door < scroll.doors.Length)
         {
             Drop(door, words[0] == "muffin").gameObject.SendMessage("OnCollisionEnter2D", new Collision2D());
             Run(0.5f);
