@@ -30,7 +30,7 @@ public class MainMenuScript : MonoBehaviour
     /// SmoothDamp velocity shared by every horseshoe move, so a new target continues from the
     /// current speed instead of restarting.
     /// </summary>
-    Vector3 wtf = Vector3.zero;
+    Vector3 horseshoeVelocity = Vector3.zero;
 
     /// <summary>
     /// Static so it survives a scene load; when set, the menu opens on the final score screen
@@ -226,13 +226,13 @@ public class MainMenuScript : MonoBehaviour
                 switch (selection)
                 {
                     case 0:
-                        horseshoes.transform.position = Vector3.SmoothDamp(horseshoes.transform.position, horseshoeStartPos, ref wtf, 0.04f);
+                        horseshoes.transform.position = Vector3.SmoothDamp(horseshoes.transform.position, horseshoeStartPos, ref horseshoeVelocity, 0.04f);
                         break;
                     case 1:
-                        horseshoes.transform.position = Vector3.SmoothDamp(horseshoes.transform.position, new Vector3(horseshoeStartPos.x, horseshoeStartPos.y - 1.05f, horseshoeStartPos.z), ref wtf, 0.04f);
+                        horseshoes.transform.position = Vector3.SmoothDamp(horseshoes.transform.position, new Vector3(horseshoeStartPos.x, horseshoeStartPos.y - 1.05f, horseshoeStartPos.z), ref horseshoeVelocity, 0.04f);
                         break;
                     case 2:
-                        horseshoes.transform.position = Vector3.SmoothDamp(horseshoes.transform.position,new Vector3(horseshoeStartPos.x, horseshoeStartPos.y - 2.1f, horseshoeStartPos.z), ref wtf, 0.04f);
+                        horseshoes.transform.position = Vector3.SmoothDamp(horseshoes.transform.position,new Vector3(horseshoeStartPos.x, horseshoeStartPos.y - 2.1f, horseshoeStartPos.z), ref horseshoeVelocity, 0.04f);
                         break;
                 }
             }
@@ -243,13 +243,13 @@ public class MainMenuScript : MonoBehaviour
                 switch (selection)
                 {
                     case 0:
-                        horseshoes.transform.position = Vector3.SmoothDamp(horseshoes.transform.position, new Vector3(horseshoeStartPos.x + 5.02f, horseshoeStartPos.y, horseshoeStartPos.z), ref wtf, 0.04f);
+                        horseshoes.transform.position = Vector3.SmoothDamp(horseshoes.transform.position, new Vector3(horseshoeStartPos.x + 5.02f, horseshoeStartPos.y, horseshoeStartPos.z), ref horseshoeVelocity, 0.04f);
                         break;
                     case 1:
-                        horseshoes.transform.position = Vector3.SmoothDamp(horseshoes.transform.position, new Vector3(horseshoeStartPos.x + 5.02f, horseshoeStartPos.y - 1.05f, horseshoeStartPos.z), ref wtf, 0.04f);
+                        horseshoes.transform.position = Vector3.SmoothDamp(horseshoes.transform.position, new Vector3(horseshoeStartPos.x + 5.02f, horseshoeStartPos.y - 1.05f, horseshoeStartPos.z), ref horseshoeVelocity, 0.04f);
                         break;
                     case 2:
-                        horseshoes.transform.position = Vector3.SmoothDamp(horseshoes.transform.position, new Vector3(horseshoeStartPos.x + 5.02f, horseshoeStartPos.y - 2.1f, horseshoeStartPos.z), ref wtf, 0.04f);
+                        horseshoes.transform.position = Vector3.SmoothDamp(horseshoes.transform.position, new Vector3(horseshoeStartPos.x + 5.02f, horseshoeStartPos.y - 2.1f, horseshoeStartPos.z), ref horseshoeVelocity, 0.04f);
                         break;
                 }
             }
