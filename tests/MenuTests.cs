@@ -4,7 +4,7 @@ using Xunit;
 using static Player;
 
 /// <summary>
-/// The main menu's jobs and the rules they rest on.
+/// The main menu's entries and the rules they rest on.
 /// </summary>
 public class MenuTests
 {
