@@ -70,7 +70,8 @@ public static class Host
         List<KeyCode> keys = new List<KeyCode>();
         foreach (string word in words)
         {
-            if (Enum.TryParse(word, out KeyCode key))
+            // Only a key's own name counts; TryParse alone would also take a number such as 3.
+            if (Enum.TryParse(word, out KeyCode key) && key.ToString() == word)
                 keys.Add(key);
         }
 
